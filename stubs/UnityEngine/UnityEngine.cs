@@ -61,13 +61,9 @@ namespace UnityEngine
     public class Object
     {
         // The live objects, in the order they were made.
-        static readonly List<GameObject> lebende = new List<GameObject>();
+        internal static readonly List<GameObject> lebende = new List<GameObject>();
 
-        string eigener_name;
-        public virtual string name { get => eigener_name; set => eigener_name = value; }
-
-        internal static void Lebt(GameObject go) => lebende.Add(go);
-        internal static void EntladeAlle() => lebende.Clear();
+        public string name;
 
         public static void Destroy(Object obj) => lebende.Remove(obj as GameObject);
 
@@ -102,7 +98,7 @@ namespace UnityEngine
         {
             this.name = name;
             AddComponent<Transform>();
-            Lebt(this);
+            lebende.Add(this);
         }
 
         public Transform transform => GetComponent<Transform>();
@@ -135,7 +131,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
     }
 
     public class MonoBehaviour : Component
@@ -180,13 +175,12 @@ namespace UnityEngine
 
     public class Collider2D : Component
     {
-        public virtual Bounds bounds => new Bounds();
     }
 
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
-        public override Bounds bounds => new Bounds { size = transform.localScale * (2 * radius) };
+        public Bounds bounds => new Bounds { size = transform.localScale * (2 * radius) };
     }
 
     public class Collision2D
@@ -202,7 +196,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            Console.WriteLine("sound: " + name);
+            Console.WriteLine("sound: " + gameObject.name);
             isPlaying = true;
         }
 
@@ -224,24 +218,15 @@ namespace UnityEngine
     {
         const string datei = "PlayerPrefs.txt";
 
-        static Dictionary<string, string> Lies()
-        {
-            if (!File.Exists(datei))
-            {
-                return new Dictionary<string, string>();
-            }
-            return File.ReadAllLines(datei).Select(z => z.Split('=', 2)).ToDictionary(t => t[0], t => t[1]);
-        }
+        static Dictionary<string, string> Lies() => (File.Exists(datei) ? File.ReadAllLines(datei) : new string[0])
+            .Select(z => z.Split('=', 2)).ToDictionary(t => t[0], t => t[1]);
 
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Lies().TryGetValue(key, out string wert) ? int.Parse(wert, CultureInfo.InvariantCulture) : defaultValue;
-        }
+        public static int GetInt(string key, int defaultValue) => Lies().TryGetValue(key, out string wert) ? int.Parse(wert) : defaultValue;
 
         public static void SetInt(string key, int value)
         {
             Dictionary<string, string> werte = Lies();
-            werte[key] = value.ToString(CultureInfo.InvariantCulture);
+            werte[key] = value.ToString();
             File.WriteAllLines(datei, werte.Select(w => w.Key + "=" + w.Value));
         }
     }
@@ -272,7 +257,7 @@ namespace UnityEngine
         public static void LoadLevel(int index)
         {
             loadedLevel = index;
-            Object.EntladeAlle();
+            Object.lebende.Clear();
         }
 
         public static void Quit() => isPlaying = false;
