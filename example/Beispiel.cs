@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -87,22 +86,19 @@ public static class Beispiel
         }
         foreach (string wort in zeile.Split(' '))
         {
-            string[] teile = wort.Split('=');
-            if (teile.Length < 2)
-            {
-                continue;
-            }
-            int[] n = teile[1].Split(',').Select(int.Parse).ToArray();
+            string[] teile = wort.Split('=', ',');
             Rigidbody2D[] körper = Object.FindObjectsOfType<Rigidbody2D>();
             if (teile[0] == "hit")
             {
-                Collision2D a = Stoß(körper[n[0]], körper[n[1]]), b = Stoß(körper[n[1]], körper[n[0]]);
-                körper[n[0]].gameObject.SendMessage("OnCollisionEnter2D", a);
-                körper[n[1]].gameObject.SendMessage("OnCollisionEnter2D", b);
+                Rigidbody2D k = körper[int.Parse(teile[1])], l = körper[int.Parse(teile[2])];
+                Collision2D stoß_k = Stoß(k, l), stoß_l = Stoß(l, k);
+                k.gameObject.SendMessage("OnCollisionEnter2D", stoß_k);
+                l.gameObject.SendMessage("OnCollisionEnter2D", stoß_l);
             }
             else if (teile[0] == "pocket")
             {
-                Object.FindObjectsOfType<Tasche>()[n[0]].gameObject.SendMessage("OnTriggerEnter2D", körper[n[1]].gameObject.GetComponent<CircleCollider2D>());
+                Tasche tasche = Object.FindObjectsOfType<Tasche>()[int.Parse(teile[1])];
+                tasche.gameObject.SendMessage("OnTriggerEnter2D", körper[int.Parse(teile[2])].gameObject.GetComponent<CircleCollider2D>());
             }
         }
         foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
