@@ -36,6 +36,7 @@ public class BallKollider : MonoBehaviour
             Vector2 parallel_direction = new Vector2(hit_normal.y, -hit_normal.x);
             Vector3 parralel_3 = new Vector3(hit_normal.y, -hit_normal.x, 0.0f);
             Rigidbody2D second_rb = go_neuer_ball.GetComponent<Rigidbody2D>();
+            SpielStand.singleton.rb_bälle.Add(second_rb);
             SpielStand.singleton.explode.Play();
             // Counted once for the extra ball this split adds; the original ball keeps its
             // existing count.

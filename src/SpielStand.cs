@@ -26,7 +26,7 @@ public class SpielStand : MonoBehaviour
     public GameObject stock_echt;
     public SpriteRenderer sr_stock_echter;
 
-    List<Rigidbody2D> rb_bälle;
+    internal List<Rigidbody2D> rb_bälle;
     Rigidbody2D rb_spielerBall;
 
     public Text label;
@@ -120,6 +120,7 @@ public class SpielStand : MonoBehaviour
     bool sgibtBewegungen()
     {
         bool bewegungen = false;
+        rb_bälle.RemoveAll(rb => rb == null);
 
         for (int i = 0; i < rb_bälle.Count; i++)
         {

@@ -88,6 +88,16 @@ public class SpielTests
         Assert.Equal(Vector2.zero, Körper()[0].velocity);
         Assert.True(ss.bewegt(Körper()[0]));
         Assert.Equal(1f, ss.sr_stock_echter.color.a);
+        // A split's copy counts; a dropped ball no more.
+        Körper()[0].velocity = new Vector2(-4, 0);
+        Schritt("hit=0,1");
+        Körper()[0].velocity = Vector2.zero;
+        Schritt("pocket=0,1");
+        Schritt("");
+        Assert.Equal(0.5f, ss.sr_stock_echter.color.a);
+        Körper()[1].velocity = Vector2.zero;
+        Schritt("");
+        Assert.Equal(1f, ss.sr_stock_echter.color.a);
     }
 
     [Fact]

@@ -58,12 +58,20 @@ namespace UnityEngine
 
     public enum ForceMode2D { Force, Impulse }
 
+#pragma warning disable CS0660, CS0661
     public class Object
     {
         // The live objects, in the order they were made.
         internal static readonly List<GameObject> lebende = new List<GameObject>();
 
         public string name;
+
+        bool lebt => lebende.Contains(this as GameObject ?? (this as Component).gameObject);
+
+        // As in Unity, a destroyed object or its part equals null.
+        public static bool operator ==(Object a, Object b) => b is null ? a is null || !a.lebt : a is null ? !b.lebt : ReferenceEquals(a, b);
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
 
         public static void Destroy(Object obj) => lebende.Remove(obj as GameObject);
 
