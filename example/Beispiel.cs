@@ -115,7 +115,7 @@ public static class Beispiel
     // What body a feels when it meets body b.
     static Collision2D Stoß(Rigidbody2D a, Rigidbody2D b)
     {
-        Vector2 d = (Vector2)a.transform.position - b.transform.position;
+        Vector2 d = a.transform.position - b.transform.position;
         return new Collision2D
         {
             collider = b.gameObject.GetComponent<Collider2D>(),

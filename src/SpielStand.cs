@@ -125,7 +125,6 @@ public class SpielStand : MonoBehaviour
         for (int i = 0; i < rb_bälle.Count; i++)
         {
             Rigidbody2D rb = rb_bälle[i];
-            float length = rb.velocity.sqrMagnitude;
             // maxv is compared against squared speed, so the cutoff is a speed of about 1.22.
             if (rb.velocity.sqrMagnitude >= maxv)
             {
@@ -252,7 +251,7 @@ public class SpielStand : MonoBehaviour
             // 1.7 and 1.0 becomes 4.2.
             init_force = (init_force - 0.2f) * 5 + 0.2f;
             Debug.Log("init_force = " + init_force);
-            rb_spielerBall.AddForce((Vector2)(hit_forward * init_force), ForceMode2D.Impulse);
+            rb_spielerBall.AddForce(hit_forward * init_force, ForceMode2D.Impulse);
         }
     }
 }
