@@ -27,7 +27,7 @@ public class BallKollider : MonoBehaviour
 
             // Read after halving the scale, so this is the new, smaller width and the two halves
             // are pushed apart by half of it.
-            float ballRadius = orig_cc.bounds.size[0];
+            float ball_breite = orig_cc.bounds.size[0];
 
             GameObject go_neuer_ball = GameObject.Instantiate(go_orig_ball);
             Vector2 hit_normal = collision.contacts[0].normal;
@@ -42,8 +42,8 @@ public class BallKollider : MonoBehaviour
             // existing count.
             SpielStand.IncrementBallZahl();
 
-            go_orig_ball.transform.position += parralel_3 * ballRadius/2;
-            go_neuer_ball.transform.position -= parralel_3 * ballRadius/2;
+            go_orig_ball.transform.position += parralel_3 * ball_breite/2;
+            go_neuer_ball.transform.position -= parralel_3 * ball_breite/2;
 
             // Each half takes half the impact speed, in opposite directions.
             orig_rb.velocity = parallel_direction * collision.relativeVelocity.magnitude / 2;
