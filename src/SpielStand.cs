@@ -37,16 +37,14 @@ public class SpielStand : MonoBehaviour
 
     public bool bewegt(Rigidbody2D rb)
     {
-        // True when the body is slow (squared speed below 1), despite the name; the shown code
-        // never calls this.
+        // True when the body is slow (squared speed below 1), despite the name.
         return rb.velocity.sqrMagnitude < 1.0f;
     } 
 
 
     /// <summary>
     /// Builds the number from units of 100, 20, 5, 2 and 1 taken greedily, largest first; zero or
-    /// negative input returns "ala". Example: 27 gives "mute luka tu". The shown code never calls
-    /// this.
+    /// negative input returns "ala". Example: 27 gives "mute luka tu". Nothing calls this.
     /// </summary>
     string nimi_nanpa_tan_nanpa(int n)
     {
